@@ -40,7 +40,10 @@ namespace UnityEngine
         public static void Reset(string prefsFile, params string[] scenes)
         {
             foreach (GameObject go in objects)
+            {
                 go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear();
             routines.Clear();
             timers.Clear();
@@ -58,6 +61,12 @@ namespace UnityEngine
             Time.timeScale = 1;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             PlayerPrefs.Load(prefsFile);
+        }
+
+        /// <summary>The live objects of the loaded scenes, in the order they were made.</summary>
+        public static List<GameObject> Objects()
+        {
+            return objects.FindAll(go => !go.prefab && !go.destroyed);
         }
 
         /// <summary>Keeps the object out of every scene, as an asset: it gets no messages and is not found.</summary>
