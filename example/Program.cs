@@ -90,6 +90,8 @@ public static class Program
             parts.Add(text.name + " \"" + text.text + "\"");
         var buttons = Scenes.All<Button>().ConvertAll(b => b.name);
         parts.Add("buttons: " + string.Join(" ", buttons));
+        var panels = Scenes.All<Image>().FindAll(i => i.GetComponent<Button>() == null).ConvertAll(i => i.name);
+        parts.Add("panels: " + string.Join(" ", panels));
         Transform blade = Scenes.Blade();
         if (blade != null)
             parts.Add("blade at " + blade.position + " turned " + blade.eulerAngles.z.ToString("F0"));

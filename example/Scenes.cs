@@ -272,6 +272,7 @@ public static class Scenes
             Controller_Dagger control = blade.AddComponent<Controller_Dagger>();
             control.rig = blade.AddComponent<Rigidbody>();
             control.rig.isKinematic = true;
+            control.addforce = 2;
             control.hitCover = new[] { Obj("HitCoverL", new Vector3(-0.2f, 0.4f, 0), blade.transform), Obj("HitCoverR", new Vector3(0.2f, 0.4f, 0), blade.transform) };
             control.hitCover[0].SetActive(false);
             control.hitCover[1].SetActive(false);

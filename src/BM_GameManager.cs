@@ -176,11 +176,15 @@ public class BM_GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Not saved to PlayerPrefs, so this coin is lost unless a later save writes Coin.
+    /// Saved to PlayerPrefs as IncreaseCoin does, so a reward survives a restart.
     /// </summary>
     public void GetReWardPoint(int point)
     {
         _coin += point;
+
+        PlayerPrefs.SetInt("Coin", _coin);
+
+        PlayerPrefs.Save();
     }
 
     /// <summary>

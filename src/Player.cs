@@ -54,7 +54,7 @@ public class Player : MonoBehaviour
         }
     }
     /// <summary>
-    /// Records only the touch start and end. Neither Swipe nor Gague is called from here.
+    /// Records the touch start and end, and throws (Swipe) when the touch ends.
     /// </summary>
     void ControlMobil()
     {
@@ -75,6 +75,7 @@ public class Player : MonoBehaviour
             if (touch.phase.Equals(TouchPhase.Ended))
             {
                 endSwipe = _mainCamra.ScreenToViewportPoint(touch.position);
+                Swipe();
             }
         }
     }

@@ -40,9 +40,9 @@ public class ShootApple : MonoBehaviour
             if (Playercontroller.Score > 0)
             {
                 int rand = Random.Range(0, 10);
-                // Draws 0..9: 1–6 gives an apple, 8–9 gives a kiwi. 0 and 7 pick nothing, so the
-                // previous obj is relaunched. Before any score, an apple is always used.
-                if (rand > 0 && rand < 7)
+                // Draws 0..9: 0–7 gives an apple, 8–9 gives a kiwi. Before any score, an apple is
+                // always used.
+                if (rand >= 0 && rand <= 7)
                 {
                     obj = apples.Dequeue();
                     apples.Enqueue(obj);
