@@ -204,6 +204,8 @@ namespace UnityEngine
         static readonly Dictionary<string, int> values = new Dictionary<string, int>();
         static string file;
 
+        internal static string Path { get { return file; } }
+
         internal static void Load(string path)
         {
             file = path;

@@ -63,6 +63,9 @@ namespace UnityEngine
             PlayerPrefs.Load(prefsFile);
         }
 
+        /// <summary>The file that PlayerPrefs.Save writes.</summary>
+        public static string PrefsFile() { return PlayerPrefs.Path; }
+
         /// <summary>The live objects of the loaded scenes, in the order they were made.</summary>
         public static List<GameObject> Objects()
         {
@@ -186,9 +189,17 @@ namespace UnityEngine
                 pending.AddRange(added);
                 return;
             }
-            foreach (Component c in added)
+            foreach (Component c in EngineFirst(added))
                 if (!c.destroyed && !c.gameObject.prefab && c.gameObject.activeInHierarchy)
                     Enable(c);
+        }
+
+        /// <summary>Engine components are ready before the scripts beside them wake.</summary>
+        static List<Component> EngineFirst(List<Component> components)
+        {
+            List<Component> ordered = components.FindAll(c => !(c is MonoBehaviour));
+            ordered.AddRange(components.FindAll(c => c is MonoBehaviour));
+            return ordered;
         }
 
         static void Enable(Component c)
@@ -213,7 +224,7 @@ namespace UnityEngine
         {
             if (pending != null || go.prefab)
                 return;
-            foreach (Component c in go.components.ToArray())
+            foreach (Component c in EngineFirst(go.components))
             {
                 if (active)
                     Enable(c);
