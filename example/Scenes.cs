@@ -327,6 +327,8 @@ public static class Scenes
     {
         Ui<Image>("Background", 360, 640, 720, 1280).gameObject.layer = 0;
         Camera camera = MainCamera(new Vector3(0, 0, -10));
+        // The view is narrower than the gap between blades: three slides of one unit reach the next.
+        camera.orthographicSize = 1.6f;
         Obj("EventSystem", Vector3.zero).AddComponent<EventSystem>();
         ShopCameraMove move = camera.gameObject.AddComponent<ShopCameraMove>();
         move.buyButton = Press("Buy", 360, 200, () => { });
@@ -341,7 +343,7 @@ public static class Scenes
         Press("Select", 240, 1200, () => menu.UseSubButton(1));
 
         ShopWeaponGroup group = Obj("ShopWeaponGroup", Vector3.zero).AddComponent<ShopWeaponGroup>();
-        group.Interval_Length = 4;
+        group.Interval_Length = 3;
         group._weapons = new GameObject[10];
         Material look = new Material(), black = new Material();
         for (int i = 0; i < 10; i++)

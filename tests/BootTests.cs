@@ -13,6 +13,7 @@ public class BootTests
     public static string Boot()
     {
         string prefs = Path.GetTempFileName();
+        Random.InitState(1);
         Scenes.Boot(prefs);
         Scenes.Wait(0.1f);
         return prefs;

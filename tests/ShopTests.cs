@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShopTests
+{
+    static ShopWeapon Weapon(ItemType type)
+    {
+        return Host.Objects().Find(go => go.GetComponent<ShopWeapon>() != null && go.GetComponent<ShopWeapon>()._GetType() == type).GetComponent<ShopWeapon>();
+    }
+
+    /// <summary>Three slides of one unit: the next blade along.</summary>
+    static void Slide(string button)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            ScreenTests.Press(button);
+            Scenes.Wait(1);
+        }
+    }
+
+    static string Price() { return Scenes.Find<Text>("Price").text; }
+
+    [Fact]
+    public void TheShopSlidesToTheNearerBladeAndBuysOrChoosesIt()
+    {
+        BootTests.Boot();
+        BM_GameManager.Instance.IncreaseCoin(250);
+        ScreenTests.Go("Start");
+        ScreenTests.Go("Shop");
+        Transform camera = Camera.main.transform;
+        Assert.Equal(Weapon(ItemType.Dagger).Position.position.x, camera.position.x);
+        Material black = Weapon(ItemType.Axe).mesh.material;
+        Assert.NotSame(black, Weapon(ItemType.Dagger).mesh.material);
+        for (int i = 1; i < 10; i++)
+            Assert.Same(black, Weapon((ItemType)i).mesh.material);
+        Assert.Equal("250", Scenes.Find<Text>("Coins").text);
+
+        ScreenTests.Press("Right");
+        ScreenTests.Press("Right");
+        Scenes.Wait(1);
+        Assert.Equal(Weapon(ItemType.Dagger).Position.position.x + 1, camera.position.x);
+        for (int i = 0; i < 2; i++)
+        {
+            ScreenTests.Press("Right");
+            Scenes.Wait(1);
+        }
+        Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
+        Assert.Equal("200", Price());
+        ScreenTests.Press("Use");
+        Assert.Equal(ItemType.Dagger, BM_GameManager.Instance.SelectedItem);
+        Assert.Null(Scenes.Find<Image>("BlockButton"));
+
+        ScreenTests.Press("Buy");
+        Host.Step(Scenes.Frame);
+        Assert.Equal(50, BM_GameManager.Instance.Coin);
+        Assert.Equal(ItemType.Axe, BM_GameManager.Instance.SelectedItem);
+        Assert.Equal(new[] { 50, 1, 1 }, new[] { PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("Axe"), PlayerPrefs.GetInt("SelectItem") });
+        Assert.NotSame(black, Weapon(ItemType.Axe).mesh.material);
+        Assert.Equal("50", Scenes.Find<Text>("Coins").text);
+        Assert.NotNull(Scenes.Find<Image>("BlockButton"));
+
+        Slide("Right");
+        Assert.Equal("300", Price());
+        ScreenTests.Press("Buy");
+        Host.Step(Scenes.Frame);
+        Assert.Equal(50, BM_GameManager.Instance.Coin);
+        Assert.False(BM_GameManager.Instance.CheckItemUnlocked(ItemType.Awl));
+        Assert.Null(Scenes.Find<Image>("BlockButton"));
+
+        Scenes.Touch(TouchPhase.Began, 360, 640);
+        for (int x = 380; x <= 500; x += 20)
+            Scenes.Touch(TouchPhase.Moved, x, 640);
+        Assert.True(camera.position.x < Weapon(ItemType.Awl).Position.position.x - 2);
+        Scenes.Touch(TouchPhase.Ended, 500, 640);
+        Scenes.Wait(1);
+        Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
+        Slide("Left");
+        Assert.Equal("", Price());
+        ScreenTests.Press("Use");
+        Assert.Equal(ItemType.Dagger, BM_GameManager.Instance.SelectedItem);
+        Assert.Equal(0, PlayerPrefs.GetInt("SelectItem"));
+    }
+
+    [Fact]
+    public void TheRowOfBladesLoopsAsTheCameraNearsAnEdge()
+    {
+        BootTests.Boot();
+        ScreenTests.Go("Start");
+        ScreenTests.Go("Shop");
+        Transform camera = Camera.main.transform;
+        float start = camera.position.x;
+        for (int i = 0; i < 4; i++)
+            Slide("Left");
+        List<float> xs = Host.Objects().FindAll(go => go.GetComponent<ShopWeapon>() != null).ConvertAll(go => go.transform.position.x);
+        xs.Sort();
+        Assert.Equal(start - 12, camera.position.x);
+        Assert.Contains(camera.position.x, xs);
+        Assert.True(xs[0] < camera.position.x - 3 && xs[9] > camera.position.x + 3);
+    }
+}
