@@ -95,11 +95,6 @@ public static class Scenes
         return camera;
     }
 
-    static void Prefab(GameObject go)
-    {
-        Host.Prefab(go);
-    }
-
     // ----- scenes -----
 
     static void BuildTitle()
@@ -159,22 +154,19 @@ public static class Scenes
         Transform panel = popUp.transform;
         Set(menu, "PopUp", popUp.gameObject);
         Set(popUp, "Panel", popUp.gameObject);
-        Set(popUp, "SoundOff", Ui<Image>("SoundOff", 360, 800, 100, 100, panel).gameObject);
-        Set(popUp, "PrivacyPolicy", Ui<Text>("PrivacyPolicy", 360, 640, 500, 500, panel).gameObject);
+        GameObject soundOff = Ui<Image>("SoundOff", 360, 800, 100, 100, panel).gameObject;
+        GameObject privacy = Ui<Text>("PrivacyPolicy", 360, 640, 500, 500, panel).gameObject;
+        Set(popUp, "SoundOff", soundOff);
+        Set(popUp, "PrivacyPolicy", privacy);
         Press("Privacy", 200, 400, () => popUp.PupUpButton(1), panel);
         Press("Sound", 520, 400, () => popUp.PupUpButton(2), panel);
         Press("Resume", 200, 550, () => popUp.PupUpButton(4), panel);
         Press("Quit", 520, 550, () => popUp.PupUpButton(5), panel);
         Press("PopShop", 200, 700, () => popUp.PupUpButton(6), panel);
         Press("PopSelect", 520, 700, () => popUp.PupUpButton(7), panel);
-        ((GameObject)Get(popUp, "SoundOff")).SetActive(false);
-        ((GameObject)Get(popUp, "PrivacyPolicy")).SetActive(false);
+        soundOff.SetActive(false);
+        privacy.SetActive(false);
         popUp.gameObject.SetActive(false);
-    }
-
-    static object Get(object target, string field)
-    {
-        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 
     static void BuildGame(GameMode mode)
@@ -214,7 +206,7 @@ public static class Scenes
         GameObject coinPrefab = Obj("ParticleCoin", Vector3.zero);
         coinPrefab.AddComponent<ParticleCoin>()._system = coinPrefab.AddComponent<ParticleSystem>();
         coinPrefab.SetActive(false);
-        Prefab(coinPrefab);
+        Host.Prefab(coinPrefab);
         coins.ParticlePrefab = coinPrefab;
 
         CreateItem create = Obj("CreateItem", Vector3.zero).AddComponent<CreateItem>();
@@ -240,7 +232,7 @@ public static class Scenes
             wood.transform.localScale = new Vector3(1, 11.09116f, 1);
             wood.AddComponent<Collider>();
             wood.AddComponent<SideWoodObj>();
-            Prefab(wood);
+            Host.Prefab(wood);
             Obstacles(mode, wood);
             TreeParllax trees = Obj("TreeParllax", Vector3.zero).AddComponent<TreeParllax>();
             trees.IntervalSize = 10;
@@ -299,7 +291,7 @@ public static class Scenes
         test.animators = new[] { Obj("Half", Vector3.zero, fruit.transform).AddComponent<Animator>(), Obj("Half", Vector3.zero, fruit.transform).AddComponent<Animator>() };
         fruit.AddComponent<CheckInvisble>().testFruit = test;
         fruit.SetActive(false);
-        Prefab(fruit);
+        Host.Prefab(fruit);
         return fruit;
     }
 
@@ -311,7 +303,7 @@ public static class Scenes
         pine.AddComponent<MeshRenderer>();
         pine.AddComponent<UpWoodObj>();
         Obj("Wood", new Vector3(x / 3, 0, 0), pine.transform, tag == "leftPine" ? "leftWood" : "rightWood").AddComponent<Collider>();
-        Prefab(pine);
+        Host.Prefab(pine);
         return pine;
     }
 
@@ -357,7 +349,7 @@ public static class Scenes
             Set(weapon, "itemType", (ItemType)i);
             Set(weapon, "material", look);
             Set(weapon, "black", black);
-            Prefab(root);
+            Host.Prefab(root);
             group._weapons[i] = root;
         }
     }

@@ -9,20 +9,10 @@ using Xunit;
 
 public class BootTests
 {
-    /// <summary>A new start of the game on an empty save file, up to its first frames.</summary>
-    public static string Boot()
-    {
-        string prefs = Path.GetTempFileName();
-        Random.InitState(1);
-        Scenes.Boot(prefs);
-        Scenes.Wait(0.1f);
-        return prefs;
-    }
-
     [Fact]
     public void FirstStartWritesTheDefaultsAndALaterStartLoadsThem()
     {
-        string prefs = Boot();
+        string prefs = Game.Boot();
 
         Assert.Equal(1, PlayerPrefs.GetInt("DoneInit"));
         foreach (string key in new[] { "Coin", "PlayCount", "PlayReWardCount", "SelectItem" })

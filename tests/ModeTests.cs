@@ -14,7 +14,7 @@ public class ModeTests
     [Fact]
     public void UpModeClimbsAlternatingPinesRecyclesThoseLeftBelowAndSticksInTheirWood()
     {
-        Controller_Dagger blade = ThrowTests.StartGame("Up");
+        Controller_Dagger blade = Game.Start("Up");
         Assert.Equal(-4, Physics.gravity.y);
         List<Transform> pines = Made<UpWoodObj>(true);
         Assert.Equal(6, pines.Count);
@@ -28,14 +28,14 @@ public class ModeTests
         Transform rig = Scenes.All<FollowCamera>()[0].transform;
         Assert.Equal(0, rig.position.y);
 
-        ThrowTests.Throw();
+        Game.Throw();
         Scenes.Contact(false, "leftWood", 10);
         Scenes.Contact(false, "stone", 90);
         Assert.False(blade.rig.isKinematic);
         Scenes.Contact(false, "leftWood", 90);
         Assert.True(blade.rig.isKinematic && blade.hitCover[0].activeSelf && blade.hitCover[1].activeSelf);
         Assert.Equal(100, blade.Score);
-        Assert.True(ScreenTests.Playing("Hit"));
+        Assert.True(Game.Playing("Hit"));
 
         float top = pines[5].position.y;
         blade.transform.position = new Vector3(0, 30, 0);
@@ -58,7 +58,7 @@ public class ModeTests
     [Fact]
     public void SideModeSpacesTheWoodsRecyclesThoseLeftBehindAndSnapsTheStuckBladeFlat()
     {
-        Controller_Dagger blade = ThrowTests.StartGame("Side");
+        Controller_Dagger blade = Game.Start("Side");
         Assert.Equal(-9.81f, Physics.gravity.y);
         List<Transform> woods = Made<SideWoodObj>(false);
         Assert.Equal(6, woods.Count);
@@ -70,7 +70,7 @@ public class ModeTests
             Assert.InRange(woods[i].localScale.y, 11.09116f, 25);
         }
 
-        ThrowTests.Throw();
+        Game.Throw();
         Scenes.Contact(false, "stone", 20);
         Assert.True(blade.rig.isKinematic);
         Assert.Equal(-1.3f, blade.transform.position.z);
@@ -95,7 +95,7 @@ public class ModeTests
             Assert.Equal(10, layers[i].position.x - layers[i - 1].position.x);
         Assert.True(cloudLow < -4.9f && cloudHigh > 4.9f);
 
-        ThrowTests.Throw();
+        Game.Throw();
         Scenes.Contact(true, "Bottom", null);
         Assert.True(blade.rig.angularVelocity.x != 0 && blade.rig.angularVelocity.y != 0);
     }

@@ -8,29 +8,12 @@ using Xunit;
 
 public class ScreenTests
 {
-    public static void Press(string button)
-    {
-        Scenes.Find<Button>(button).onClick.Invoke();
-    }
-
-    /// <summary>Presses a button and waits until the loading screen has opened the next scene.</summary>
-    public static void Go(string button)
-    {
-        Press(button);
-        Scenes.Wait(2);
-    }
-
-    public static bool Playing(string sound)
-    {
-        return System.Array.Find(BM_SoundManager.Instance.sounds, s => s.name == sound).source.isPlaying;
-    }
-
     static string Scene() { return SceneManager.GetActiveScene().name; }
 
     [Fact]
     public void TitleBlinksAndModeSelectGoesToEachGameThroughLoading()
     {
-        BootTests.Boot();
+        Game.Boot();
         Text text = Scenes.Find<Text>("PressText");
         var alphas = new List<float>();
         for (int i = 0; i < 120; i++)
@@ -41,17 +24,17 @@ public class ScreenTests
         Assert.Contains(0f, alphas);
         Assert.Contains(1f, alphas.GetRange(alphas.IndexOf(0f), 120 - alphas.IndexOf(0f)));
 
-        Go("Start");
+        Game.Go("Start");
         foreach (string mode in new[] { "Inn", "Up", "Side" })
         {
             Assert.Equal("SelectScene", Scene());
-            Press(mode);
+            Game.Press(mode);
             Scenes.Wait(Scenes.Frame);
-            Assert.True(Playing("Button"));
+            Assert.True(Game.Playing("Button"));
             Assert.Equal("LoadingScene", Scene());
             Scenes.Wait(2);
             Assert.Equal("Game" + (System.Array.IndexOf(new[] { "Inn", "Up", "Side" }, mode) + 1), Scene());
-            Go("Select");
+            Game.Go("Select");
         }
         Assert.Empty(Host.Errors);
     }
@@ -59,8 +42,8 @@ public class ScreenTests
     [Fact]
     public void LoadingFillsItsGaugeThenOpensTheChosenOrPreviousScene()
     {
-        BootTests.Boot();
-        Go("Start");
+        Game.Boot();
+        Game.Go("Start");
         Assert.True(MobileAds.BannerShown);
         Time.timeScale = 0;
         BM_GameManager.Instance.nextScene(SceneState.Shop);
@@ -91,27 +74,27 @@ public class ScreenTests
     [Fact]
     public void SubMenuButtonsNavigatePauseAndOpenTheServiceScreens()
     {
-        BootTests.Boot();
-        Go("Start");
-        Go("Shop");
+        Game.Boot();
+        Game.Go("Start");
+        Game.Go("Shop");
         Assert.Equal("Shop", Scene());
-        Go("Back");
+        Game.Go("Back");
         Assert.Equal("SelectScene", Scene());
-        Go("Home");
+        Game.Go("Home");
         Assert.Equal("Title", Scene());
-        Go("Start");
-        Press("Achievements");
-        Press("Leaderboard");
+        Game.Go("Start");
+        Game.Press("Achievements");
+        Game.Press("Leaderboard");
         Assert.Equal(new[] { "achievements", "leaderboard" }, PlayGamesPlatform.Instance.ShownUIs);
-        Assert.True(Playing("Button"));
-        Go("Inn");
+        Assert.True(Game.Playing("Button"));
+        Game.Go("Inn");
         Assert.False(MobileAds.BannerShown);
-        Press("Pause");
+        Game.Press("Pause");
         Assert.True(Scenes.Find<PopUpUI>("PopUp") != null);
         Assert.Equal(0, Time.timeScale);
-        Press("Pause");
+        Game.Press("Pause");
         Assert.Equal(0, Time.timeScale);
-        Go("Select");
+        Game.Go("Select");
         Assert.Equal("SelectScene", Scene());
         Assert.Equal(1, Time.timeScale);
     }
@@ -119,49 +102,49 @@ public class ScreenTests
     [Fact]
     public void PopUpButtonsToggleThePanelsMuteResumeQuitAndNavigate()
     {
-        BootTests.Boot();
-        Go("Start");
-        Go("Inn");
-        Press("Pause");
-        Press("Privacy");
+        Game.Boot();
+        Game.Go("Start");
+        Game.Go("Inn");
+        Game.Press("Pause");
+        Game.Press("Privacy");
         Assert.NotNull(Scenes.Find<Text>("PrivacyPolicy"));
-        Press("Privacy");
+        Game.Press("Privacy");
         Assert.Null(Scenes.Find<Text>("PrivacyPolicy"));
-        Press("Sound");
+        Game.Press("Sound");
         Assert.NotNull(Scenes.Find<Image>("SoundOff"));
         Assert.All(BM_SoundManager.Instance.sounds, s => Assert.True(s.source.mute));
-        Press("Sound");
+        Game.Press("Sound");
         Assert.Null(Scenes.Find<Image>("SoundOff"));
         Assert.All(BM_SoundManager.Instance.sounds, s => Assert.False(s.source.mute));
-        Press("Resume");
+        Game.Press("Resume");
         Assert.Null(Scenes.Find<PopUpUI>("PopUp"));
         Assert.Equal(1, Time.timeScale);
-        Press("Pause");
-        Go("PopShop");
+        Game.Press("Pause");
+        Game.Go("PopShop");
         Assert.Equal("Shop", Scene());
-        Go("Select");
-        Go("Inn");
-        Press("Pause");
-        Go("PopSelect");
+        Game.Go("Select");
+        Game.Go("Inn");
+        Game.Press("Pause");
+        Game.Go("PopSelect");
         Assert.Equal("SelectScene", Scene());
-        Go("Inn");
-        Press("Pause");
-        Press("Quit");
+        Game.Go("Inn");
+        Game.Press("Pause");
+        Game.Press("Quit");
         Assert.True(Host.QuitRequested);
     }
 
     [Fact]
     public void BackKeyLeavesAGameOrTheShopForSelectAndQuitsFromSelectOrTitle()
     {
-        BootTests.Boot();
+        Game.Boot();
         Host.KeyUp(KeyCode.Escape);
         Host.Step(Scenes.Frame);
         Assert.True(Host.QuitRequested);
         Host.QuitRequested = false;
-        Go("Start");
+        Game.Go("Start");
         foreach (string place in new[] { "Side", "Shop" })
         {
-            Go(place);
+            Game.Go(place);
             Host.KeyUp(KeyCode.Escape);
             Scenes.Wait(2);
             Assert.Equal("SelectScene", Scene());

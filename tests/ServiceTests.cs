@@ -13,8 +13,8 @@ public class ServiceTests
     [Fact]
     public void PlaysAndWatchesReportTheirAchievementsAndEachAlertHidesTheBannerForTenSeconds()
     {
-        BootTests.Boot();
-        ScreenTests.Go("Start");
+        Game.Boot();
+        Game.Go("Start");
         PlayGamesPlatform games = PlayGamesPlatform.Instance;
         BM_GameManager manager = BM_GameManager.Instance;
         for (int i = 0; i < 21; i++)
@@ -33,10 +33,10 @@ public class ServiceTests
         GPGS_Manager.LogoutGPGS();
         Assert.False(games.authenticated);
         manager.PlayCount();
-        ScreenTests.Press("Achievements");
+        Game.Press("Achievements");
         Assert.True(games.authenticated);
         GPGS_Manager.LogoutGPGS();
-        ScreenTests.Press("Leaderboard");
+        Game.Press("Leaderboard");
         Assert.True(games.authenticated);
         Assert.Equal(new[] { "achievements", "achievements", "leaderboard", "leaderboard" }, games.ShownUIs);
         Assert.Equal(8, games.Achievements.Count);
@@ -46,11 +46,11 @@ public class ServiceTests
     public void TheRewardButtonShowsAVideoThatPaysSavesAndCountsAndTheNextOneIsRequested()
     {
         MobileAds.Rewards[TestVideo] = new Reward { Type = "coin", Amount = 50 };
-        string prefs = BootTests.Boot();
-        ScreenTests.Go("Start");
+        string prefs = Game.Boot();
+        Game.Go("Start");
         Assert.True(MobileAds.BannerShown);
-        ScreenTests.Press("Reward");
-        ScreenTests.Press("Reward");
+        Game.Press("Reward");
+        Game.Press("Reward");
         Assert.Equal(2, MobileAds.VideosShown);
         Assert.Equal(100, BM_GameManager.Instance.Coin);
         Assert.Equal(2, PlayerPrefs.GetInt("PlayReWardCount"));

@@ -15,7 +15,7 @@ public class ShopTests
     {
         for (int i = 0; i < 3; i++)
         {
-            ScreenTests.Press(button);
+            Game.Press(button);
             Scenes.Wait(1);
         }
     }
@@ -25,10 +25,10 @@ public class ShopTests
     [Fact]
     public void TheShopSlidesToTheNearerBladeAndBuysOrChoosesIt()
     {
-        BootTests.Boot();
+        Game.Boot();
         BM_GameManager.Instance.IncreaseCoin(250);
-        ScreenTests.Go("Start");
-        ScreenTests.Go("Shop");
+        Game.Go("Start");
+        Game.Go("Shop");
         Transform camera = Camera.main.transform;
         Assert.Equal(Weapon(ItemType.Dagger).Position.position.x, camera.position.x);
         Material black = Weapon(ItemType.Axe).mesh.material;
@@ -37,22 +37,22 @@ public class ShopTests
             Assert.Same(black, Weapon((ItemType)i).mesh.material);
         Assert.Equal("250", Scenes.Find<Text>("Coins").text);
 
-        ScreenTests.Press("Right");
-        ScreenTests.Press("Right");
+        Game.Press("Right");
+        Game.Press("Right");
         Scenes.Wait(1);
         Assert.Equal(Weapon(ItemType.Dagger).Position.position.x + 1, camera.position.x);
         for (int i = 0; i < 2; i++)
         {
-            ScreenTests.Press("Right");
+            Game.Press("Right");
             Scenes.Wait(1);
         }
         Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
         Assert.Equal("200", Price());
-        ScreenTests.Press("Use");
+        Game.Press("Use");
         Assert.Equal(ItemType.Dagger, BM_GameManager.Instance.SelectedItem);
         Assert.Null(Scenes.Find<Image>("BlockButton"));
 
-        ScreenTests.Press("Buy");
+        Game.Press("Buy");
         Host.Step(Scenes.Frame);
         Assert.Equal(50, BM_GameManager.Instance.Coin);
         Assert.Equal(ItemType.Axe, BM_GameManager.Instance.SelectedItem);
@@ -63,7 +63,7 @@ public class ShopTests
 
         Slide("Right");
         Assert.Equal("300", Price());
-        ScreenTests.Press("Buy");
+        Game.Press("Buy");
         Host.Step(Scenes.Frame);
         Assert.Equal(50, BM_GameManager.Instance.Coin);
         Assert.False(BM_GameManager.Instance.CheckItemUnlocked(ItemType.Awl));
@@ -78,7 +78,7 @@ public class ShopTests
         Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
         Slide("Left");
         Assert.Equal("", Price());
-        ScreenTests.Press("Use");
+        Game.Press("Use");
         Assert.Equal(ItemType.Dagger, BM_GameManager.Instance.SelectedItem);
         Assert.Equal(0, PlayerPrefs.GetInt("SelectItem"));
     }
@@ -86,9 +86,9 @@ public class ShopTests
     [Fact]
     public void TheRowOfBladesLoopsAsTheCameraNearsAnEdge()
     {
-        BootTests.Boot();
-        ScreenTests.Go("Start");
-        ScreenTests.Go("Shop");
+        Game.Boot();
+        Game.Go("Start");
+        Game.Go("Shop");
         Transform camera = Camera.main.transform;
         float start = camera.position.x;
         for (int i = 0; i < 4; i++)

@@ -8,23 +8,6 @@ using Xunit;
 
 public class ThrowTests
 {
-    public static Controller_Dagger StartGame(string mode)
-    {
-        BootTests.Boot();
-        ScreenTests.Go("Start");
-        ScreenTests.Go(mode);
-        return Scenes.All<Controller_Dagger>()[0];
-    }
-
-    /// <summary>A swipe down from the middle of the screen, then a few frames of flight.</summary>
-    public static void Throw()
-    {
-        Scenes.Touch(TouchPhase.Began, 360, 600);
-        Scenes.Touch(TouchPhase.Moved, 360, 300);
-        Scenes.Touch(TouchPhase.Ended, 360, 300);
-        Scenes.Wait(0.1f);
-    }
-
     static List<T> AllMade<T>() where T : Component
     {
         return Host.Objects().FindAll(go => go.GetComponent<T>() != null).ConvertAll(go => go.GetComponent<T>());
@@ -33,10 +16,10 @@ public class ThrowTests
     [Fact]
     public void ATouchOffTheUiAimsTheArrowAndItsEndThrowsTheSelectedBlade()
     {
-        BootTests.Boot();
+        Game.Boot();
         BM_GameManager.Instance.UnlockType(ItemType.Axe);
-        ScreenTests.Go("Start");
-        ScreenTests.Go("Inn");
+        Game.Go("Start");
+        Game.Go("Inn");
         List<Controller_Dagger> blades = Scenes.All<Controller_Dagger>();
         Controller_Dagger blade = Assert.Single(blades);
         Assert.Equal(ItemType.Axe, blade.itemType);
@@ -70,14 +53,14 @@ public class ThrowTests
         Assert.Equal(force.y, blade.rig.velocity.y, 3);
         Assert.Equal(spin, blade.rig.angularVelocity.z, 3);
         Assert.Equal(Mathf.Abs(Mathf.Abs(spin) - blade.objMassValue), blade.rig.angularDrag, 3);
-        Assert.True(ScreenTests.Playing("Shoot"));
+        Assert.True(Game.Playing("Shoot"));
         Assert.Empty(Scenes.All<UIGagueTorque>());
     }
 
     [Fact]
     public void TheStoneAtTheRightAngleSticksTheBladeAndTheFirstFruitOfAThrowScores()
     {
-        Controller_Dagger blade = StartGame("Inn");
+        Controller_Dagger blade = Game.Start("Inn");
         Scenes.Touch(TouchPhase.Began, 360, 600);
         Scenes.Touch(TouchPhase.Ended, 360, 300);
         Scenes.Contact(false, "stone", 0);
@@ -94,7 +77,7 @@ public class ThrowTests
         Assert.Equal("100", blade.HaveCoin.text);
         Assert.Contains("Coin=100", File.ReadAllText(Host.PrefsFile()));
         Assert.Single(Scenes.All<ParticleCoin>());
-        Assert.True(ScreenTests.Playing("Hit"));
+        Assert.True(Game.Playing("Hit"));
         Host.Step(Scenes.Frame);
         Assert.NotEqual(rest, Camera.main.transform.localPosition);
         Scenes.Wait(1);
@@ -105,7 +88,7 @@ public class ThrowTests
         Scenes.Contact(false, "kiwi", null);
         Scenes.Contact(false, "apple", null);
         Assert.Equal(300, blade.Score);
-        Throw();
+        Game.Throw();
         Scenes.Contact(false, "stone", -20);
         Scenes.Contact(false, "apple", null);
         Assert.Equal(500, blade.Score);
@@ -115,15 +98,15 @@ public class ThrowTests
     [Fact]
     public void AMissPaysOnceShowsAnInterstitialAndReloadsTheSceneAfterTwoSeconds()
     {
-        Controller_Dagger blade = StartGame("Inn");
+        Controller_Dagger blade = Game.Start("Inn");
         Assert.Equal(1, PlayerPrefs.GetInt("PlayCount"));
-        Throw();
+        Game.Throw();
         Scenes.Contact(true, "Bottom", null);
         Scenes.Contact(true, "stone", null);
         Assert.Equal(100, blade.Score);
         Assert.Equal(100, BM_GameManager.Instance.Coin);
         Assert.Empty(Scenes.All<ParticleCoin>());
-        Assert.True(ScreenTests.Playing("NoHit"));
+        Assert.True(Game.Playing("NoHit"));
         Assert.Equal(1, MobileAds.InterstitialsShown);
         Scenes.Wait(1.9f);
         Assert.True(blade != null);
@@ -133,7 +116,7 @@ public class ThrowTests
         Assert.Equal(2, PlayerPrefs.GetInt("PlayCount"));
 
         blade = Scenes.All<Controller_Dagger>()[0];
-        Throw();
+        Game.Throw();
         Scenes.Contact(true, "stone", null);
         Assert.Equal(2, MobileAds.InterstitialsShown);
         Assert.Single(Scenes.All<ParticleCoin>());
@@ -142,7 +125,7 @@ public class ThrowTests
     [Fact]
     public void ShootAppleLaunchesAFreshPooledFruitEveryTwoSecondsAndFruitSlicesAndResets()
     {
-        Controller_Dagger blade = StartGame("Inn");
+        Controller_Dagger blade = Game.Start("Inn");
         Assert.Equal(10, AllMade<TestFruit>().FindAll(f => f.CompareTag("kiwi")).Count);
         Assert.Equal(20, AllMade<TestFruit>().Count);
         Vector3 launcher = Scenes.All<ShootApple>()[0].transform.position;
@@ -153,7 +136,7 @@ public class ThrowTests
         {
             if (launch == 1)
             {
-                Throw();
+                Game.Throw();
                 Scenes.Contact(false, "stone", 0);
             }
             TestFruit fruit = null;
@@ -187,9 +170,9 @@ public class ThrowTests
     [Fact]
     public void CoinsArePooledAFrameAfterTheStartAndReusedInTurnUntilTheirParticlesStop()
     {
-        BootTests.Boot();
-        ScreenTests.Go("Start");
-        ScreenTests.Press("Inn");
+        Game.Boot();
+        Game.Go("Start");
+        Game.Press("Inn");
         while (SceneManager.GetActiveScene().name != "Game1")
             Host.Step(Scenes.Frame);
         Assert.Empty(AllMade<ParticleCoin>());
@@ -205,7 +188,7 @@ public class ThrowTests
         Assert.Equal(new Vector3(4, 0, 0), coins[0].transform.position);
         Assert.Equal(4, coins[0]._system.velocityOverLifetime.y.constantMax);
         Assert.Equal(2, coins[1]._system.velocityOverLifetime.y.constantMax);
-        Assert.True(ScreenTests.Playing("CoinParicle"));
+        Assert.True(Game.Playing("CoinParicle"));
         Scenes.Wait(coins[0]._system.duration + 2 * Scenes.Frame);
         Assert.Empty(Scenes.All<ParticleCoin>());
     }

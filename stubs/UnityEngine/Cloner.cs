@@ -23,7 +23,7 @@ namespace UnityEngine
             for (Type t = type; t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(Transform); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                     if (t.Assembly == typeof(Object).Assembly
-                        || ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized && Serializable(f.FieldType)))
+                        || ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && Serializable(f.FieldType)))
                         yield return f;
         }
 
