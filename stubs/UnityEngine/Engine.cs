@@ -78,10 +78,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Host.objects)
-                    if (!go.prefab && !go.destroyed && go.CompareTag("MainCamera") && go.activeInHierarchy && go.GetComponent<Camera>() != null)
-                        return go.GetComponent<Camera>();
-                return null;
+                GameObject found = Host.Objects().Find(go => go.CompareTag("MainCamera") && go.activeInHierarchy && go.GetComponent<Camera>() != null);
+                return found?.GetComponent<Camera>();
             }
         }
 

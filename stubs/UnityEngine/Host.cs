@@ -125,11 +125,10 @@ namespace UnityEngine
         static List<T> Live<T>()
         {
             var found = new List<T>();
-            foreach (GameObject go in objects.ToArray())
-                if (!go.prefab && !go.destroyed)
-                    foreach (Component c in go.components)
-                        if (c is T t)
-                            found.Add(t);
+            foreach (GameObject go in Objects())
+                foreach (Component c in go.components)
+                    if (c is T t)
+                        found.Add(t);
             return found;
         }
 

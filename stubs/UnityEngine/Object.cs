@@ -31,8 +31,8 @@ namespace UnityEngine
         /// <summary>The first live, active component of the type in the loaded scenes.</summary>
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject go in Host.objects.ToArray())
-                if (!go.prefab && go.activeInHierarchy)
+            foreach (GameObject go in Host.Objects())
+                if (go.activeInHierarchy)
                     foreach (Component c in go.components)
                         if (type.IsInstanceOfType(c))
                             return c;

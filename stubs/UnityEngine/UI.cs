@@ -74,10 +74,11 @@ namespace UnityEngine.EventSystems
         /// <summary>The active graphics whose screen rectangle holds the pointer, topmost first.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
-            for (int i = Host.objects.Count - 1; i >= 0; i--)
+            List<GameObject> objects = Host.Objects();
+            objects.Reverse();
+            foreach (GameObject go in objects)
             {
-                GameObject go = Host.objects[i];
-                if (go.prefab || !go.activeInHierarchy || go.GetComponent<Graphic>() == null || !(go.transform is RectTransform rect))
+                if (!go.activeInHierarchy || go.GetComponent<Graphic>() == null || !(go.transform is RectTransform rect))
                     continue;
                 Vector3 d = eventData.position - (Vector2)rect.position;
                 if (System.Math.Abs(d.x) <= rect.sizeDelta.x / 2 && System.Math.Abs(d.y) <= rect.sizeDelta.y / 2)
