@@ -173,7 +173,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && b.awoken && go.activeInHierarchy)
                     Call(b, "OnDisable", null);
                 c.destroyed = true;
-                routines.ForEach(r => r.stopped |= r.owner == c);
+                Stop(c, null);
                 timers.RemoveAll(t => t.owner == c);
             }
             go.destroyed = true;
@@ -230,7 +230,7 @@ namespace UnityEngine
                 else if (c is MonoBehaviour b && b.awoken)
                 {
                     Call(b, "OnDisable", null);
-                    routines.ForEach(r => r.stopped |= r.owner == b);
+                    Stop(b, null);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -266,6 +266,14 @@ namespace UnityEngine
                     if (m.Name == name && m.GetParameters().Length <= 1)
                         found = m;
             return methods[(type, name)] = found;
+        }
+
+        /// <summary>Stops the owner's coroutines started by that name, or all of them.</summary>
+        internal static void Stop(Component owner, string name)
+        {
+            foreach (Coroutine c in routines)
+                if (c.owner == owner && (name == null || c.name == name))
+                    c.stopped = true;
         }
 
         internal static Coroutine Run(MonoBehaviour owner, string name, IEnumerator routine)

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !this; }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name; }
 
         /// <summary>The first live, active component of the type in the loaded scenes.</summary>
         public static Object FindObjectOfType(Type type)
@@ -239,15 +238,8 @@ namespace UnityEngine
             return routine == null ? null : Host.Run(this, methodName, routine);
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Host.Run(this, null, routine); }
-
         /// <summary>Stops every coroutine of this script that was started by that name.</summary>
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in Host.routines)
-                if (c.owner == this && c.name == methodName)
-                    c.stopped = true;
-        }
+        public void StopCoroutine(string methodName) { Host.Stop(this, methodName); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
