@@ -12,13 +12,19 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using GoogleMobileAds.Api;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Program
 {
+    /// <summary>The ad service's test unit for rewarded videos, which the scenes' InputAdsId (TestAds) uses.</summary>
+    const string TestRewardVideo = "ca-app-pub-3940256099942544/5224354917";
+
     public static void Main(string[] args)
     {
+        // The ad service's part: a watched video of the test unit pays 10 coins.
+        MobileAds.Rewards[TestRewardVideo] = new Reward { Type = "coin", Amount = 10 };
         Scenes.Boot(args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "knife-game.prefs"));
         Scenes.Wait(0.5f);
         Console.WriteLine(Screen());
@@ -82,7 +88,8 @@ public static class Program
         return Host.QuitRequested ? "the game quit" : Screen();
     }
 
-    /// <summary>The scene, its texts, buttons and blade, the sounds playing and the ads shown.</summary>
+    /// <summary>The scene, its texts, buttons and blade, the sounds playing, the ads shown and the
+    /// games service's state.</summary>
     static string Screen()
     {
         var parts = new List<string> { "scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name };
@@ -102,6 +109,8 @@ public static class Program
         parts.Add("playing: " + string.Join(" ", playing));
         parts.Add("coins " + BM_GameManager.Instance.Coin + ", time scale " + Time.timeScale);
         parts.Add("ads: banner " + (MobileAds.BannerShown ? "shown" : "hidden") + ", " + MobileAds.InterstitialsShown + " interstitial(s), " + MobileAds.VideosShown + " video(s)");
+        PlayGamesPlatform games = PlayGamesPlatform.Instance;
+        parts.Add("games service: " + (games.authenticated ? "signed in" : "signed out") + ", achievements: " + string.Join(" ", games.Achievements.Keys) + ", UIs asked for: " + string.Join(" ", games.ShownUIs));
         return string.Join(" | ", parts);
     }
 }
