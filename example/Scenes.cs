@@ -312,7 +312,9 @@ public static class Scenes
         CrashObjects crash = Obj("CrashObjects", Vector3.zero).AddComponent<CrashObjects>();
         crash.mode = mode;
         crash.objs = prefabs;
-        crash.objLength = 6;
+        // Side hands a wood back only 20 behind the camera: its row is longer than that, so a
+        // recycled wood lands ahead of the blade.
+        crash.objLength = mode == GameMode.Side ? 10 : 6;
     }
 
     static void BuildShop()

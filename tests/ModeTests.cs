@@ -61,7 +61,7 @@ public class ModeTests
         Controller_Dagger blade = Game.Start("Side");
         Assert.Equal(-9.81f, Physics.gravity.y);
         List<Transform> woods = Made<SideWoodObj>(false);
-        Assert.Equal(6, woods.Count);
+        Assert.Equal(10, woods.Count);
         Assert.Equal(new Vector3(3, -4, 0), woods[0].position);
         Assert.Equal(11.09116f, woods[0].localScale.y);
         for (int i = 1; i < woods.Count; i++)
@@ -78,19 +78,29 @@ public class ModeTests
 
         List<Transform> layers = Made<Transform>(false).FindAll(t => t.name == "Tree");
         List<ParallaxCloud> clouds = Scenes.All<ParallaxCloud>();
-        float furthest = woods[5].position.x;
-        blade.transform.position = new Vector3(40, 0, 0);
+        float furthest = woods[9].position.x;
         float cloudLow = 5, cloudHigh = -5;
-        for (int i = 0; i < 600; i++)
+        // Hop by hop, as the player goes: throw, reach the nearest wood ahead and stick in it.
+        for (int hop = 0; hop < 12; hop++)
         {
-            Host.Step(Scenes.Frame);
-            cloudLow = System.Math.Min(cloudLow, clouds[0].transform.localPosition.x);
-            cloudHigh = System.Math.Max(cloudHigh, clouds[0].transform.localPosition.x);
+            float x = blade.transform.position.x;
+            Game.Throw();
+            Transform ahead = Made<SideWoodObj>(false).Find(w => w.position.x > x);
+            Assert.NotNull(ahead);
+            blade.transform.position = new Vector3(ahead.position.x, 0, 0);
+            Scenes.Contact(false, "stone", 10);
+            Assert.True(blade.rig.isKinematic);
+            for (int i = 0; i < 90; i++)
+            {
+                Host.Step(Scenes.Frame);
+                cloudLow = System.Math.Min(cloudLow, clouds[0].transform.localPosition.x);
+                cloudHigh = System.Math.Max(cloudHigh, clouds[0].transform.localPosition.x);
+            }
         }
-        Assert.Equal(42, Camera.main.transform.position.x);
+        Assert.Equal(blade.transform.position.x + 2, Camera.main.transform.position.x);
         Assert.InRange(woods[0].position.x - furthest, 2.5f, 3.5f);
         layers.Sort((a, b) => a.position.x.CompareTo(b.position.x));
-        Assert.True(layers[4].position.x >= 32);
+        Assert.True(layers[4].position.x >= Camera.main.transform.position.x - 10);
         for (int i = 1; i < layers.Count; i++)
             Assert.Equal(10, layers[i].position.x - layers[i - 1].position.x);
         Assert.True(cloudLow < -4.9f && cloudHigh > 4.9f);
