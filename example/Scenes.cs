@@ -321,16 +321,17 @@ public static class Scenes
     {
         Ui<Image>("Background", 360, 640, 720, 1280).gameObject.layer = 0;
         Camera camera = MainCamera(new Vector3(0, 0, -10));
-        // The view is narrower than the gap between blades: three slides of one unit reach the next.
-        camera.orthographicSize = 1.6f;
+        // The blades stand 3 apart and the view is 3.6 wide: a blade is always in view and never
+        // three, so a release snaps to the nearer one, and a press of Left or Right reaches the next.
+        camera.orthographicSize = 3.2f;
         Obj("EventSystem", Vector3.zero).AddComponent<EventSystem>();
         ShopCameraMove move = camera.gameObject.AddComponent<ShopCameraMove>();
         move.buyButton = Press("Buy", 360, 200, () => { });
         move.BlockButton = Ui<Image>("BlockButton", 360, 200, 140, 80).gameObject;
         move._text = Label("Price", 360, 300);
         move._haveCoin = Label("Coins", 600, 1200);
-        Press("Left", 80, 640, () => move.PassButton(-1));
-        Press("Right", 640, 640, () => move.PassButton(1));
+        Press("Left", 80, 640, () => move.PassButton(-3));
+        Press("Right", 640, 640, () => move.PassButton(3));
         Press("Use", 360, 100, () => move.UseThisItem());
         SubMenu menu = Obj("SubMenu", Vector3.zero).AddComponent<SubMenu>();
         Press("Back", 80, 1200, () => menu.UseSubButton(3));

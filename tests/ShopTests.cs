@@ -10,14 +10,11 @@ public class ShopTests
         return Host.Objects().Find(go => go.GetComponent<ShopWeapon>() != null && go.GetComponent<ShopWeapon>()._GetType() == type).GetComponent<ShopWeapon>();
     }
 
-    /// <summary>Three slides of one unit: the next blade along.</summary>
+    /// <summary>A press of Left or Right: the next blade along.</summary>
     static void Slide(string button)
     {
-        for (int i = 0; i < 3; i++)
-        {
-            Game.Press(button);
-            Scenes.Wait(1);
-        }
+        Game.Press(button);
+        Scenes.Wait(1);
     }
 
     static string Price() { return Scenes.Find<Text>("Price").text; }
@@ -37,15 +34,7 @@ public class ShopTests
             Assert.Same(black, Weapon((ItemType)i).mesh.material);
         Assert.Equal("250", Scenes.Find<Text>("Coins").text);
 
-        Game.Press("Right");
-        Game.Press("Right");
-        Scenes.Wait(1);
-        Assert.Equal(Weapon(ItemType.Dagger).Position.position.x + 1, camera.position.x);
-        for (int i = 0; i < 2; i++)
-        {
-            Game.Press("Right");
-            Scenes.Wait(1);
-        }
+        Slide("Right");
         Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
         Assert.Equal("200", Price());
         Game.Press("Use");
@@ -70,10 +59,10 @@ public class ShopTests
         Assert.Null(Scenes.Find<Image>("BlockButton"));
 
         Scenes.Touch(TouchPhase.Began, 360, 640);
-        for (int x = 380; x <= 500; x += 20)
+        for (int x = 380; x <= 460; x += 20)
             Scenes.Touch(TouchPhase.Moved, x, 640);
-        Assert.True(camera.position.x < Weapon(ItemType.Awl).Position.position.x - 2);
-        Scenes.Touch(TouchPhase.Ended, 500, 640);
+        Assert.InRange(Weapon(ItemType.Awl).Position.position.x - camera.position.x, 1.6f, 1.7f);
+        Scenes.Touch(TouchPhase.Ended, 460, 640);
         Scenes.Wait(1);
         Assert.Equal(Weapon(ItemType.Axe).Position.position.x, camera.position.x);
         Slide("Left");
