@@ -18,7 +18,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    /// <summary>The ad service's test unit for rewarded videos, which the scenes' InputAdsId (TestAds) uses.</summary>
+    /// <summary>The ad service's test unit for rewarded videos, which the scenes' InputAdsId uses
+    /// (TestAds).</summary>
     const string TestRewardVideo = "ca-app-pub-3940256099942544/5224354917";
 
     public static void Main(string[] args)
