@@ -126,9 +126,8 @@ public class CrashObjects : MonoBehaviour
     {
         if (_messages.Count > 0)
         {
-            // _messages.Count shrinks as items are dequeued while i grows, so one pass handles
-            // only about half the queued ids; the rest wait for the next 0.2 s tick.
-            for (int i = 0; i < _messages.Count; i++)
+            // One pass handles every queued id.
+            while (_messages.Count > 0)
             {               
                 int id = _messages.Dequeue();
 

@@ -60,8 +60,7 @@ public class GPGS_Manager : MonoBehaviour
 
 	public static void ShowAchievement()
 	{
-		// When signed out, the UI is also opened from the sign-in callback on success. The
-		// unconditional call after the if runs in both cases.
+		// When signed out, the UI is opened from the sign-in callback on success.
 		if(CheckLogin().Equals(false))
 		{
 			Social.localUser.Authenticate((bool success) =>
@@ -72,7 +71,8 @@ public class GPGS_Manager : MonoBehaviour
 				}
 			});
 		}
-		Social.ShowAchievementsUI();
+		else
+			Social.ShowAchievementsUI();
 	}
 
 	public static void ShowRank()
@@ -87,7 +87,8 @@ public class GPGS_Manager : MonoBehaviour
 				}
 			});
 		}
-		Social.ShowLeaderboardUI();
+		else
+			Social.ShowLeaderboardUI();
 	}
 
     public static void UnlockAchievementStageClear(int stage)

@@ -61,8 +61,8 @@ public class GagueArrow : MonoBehaviour
         // Converts atan2 to degrees. For example, a target straight above gives 90, which becomes
         // 0 after the -90 offset.
         float GetValue = Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / Mathf.PI;
-        // Exactly 0 degrees, pointing right, is returned as 0 without the -90 offset.
-        if (GetValue.Equals(0))
+        // A target on the start point is returned as 0 without the -90 offset.
+        if (GetValue.Equals(0) && to.x.Equals(from.x))
             return 0;
         else
         {

@@ -74,6 +74,7 @@ public class ShopCameraMove : MonoBehaviour
             else
             {
                 StopCoroutine("_lerp");
+                isCorutineCD = false;
                 if (Input.GetAxis("Mouse X") > 0)
                     transform.position += new Vector3(-1 * Input.GetAxisRaw("Mouse X") * Time.deltaTime * 10, 0);
                 else if (Input.GetAxis("Mouse X") < 0)
@@ -110,7 +111,7 @@ public class ShopCameraMove : MonoBehaviour
                     {
                         // Only the sign of later changes from lastPos is used. The camera moves a
                         // fixed 20 units per second against the finger, whatever the swipe speed.
-                        lastPos = _camera.WorldToViewportPoint(touch.position);
+                        lastPos = _camera.ScreenToViewportPoint(touch.position);
                     }
                     results.Clear();
                 }
@@ -119,7 +120,8 @@ public class ShopCameraMove : MonoBehaviour
             {
                 // Stops any snap in progress so the drag does not fight the lerp.
                 StopCoroutine("_lerp");
-                Vector3 world = _camera.WorldToViewportPoint(touch.position);
+                isCorutineCD = false;
+                Vector3 world = _camera.ScreenToViewportPoint(touch.position);
                 if (world.x - lastPos.x > 0)
                 {
                     transform.position += new Vector3(-1 * Time.deltaTime * 20, 0);
@@ -321,6 +323,7 @@ public class ShopCameraMove : MonoBehaviour
     /// </summary>
     public void UseThisItem()
     {
-        _selectedThis.UnlockState();
+        if (_selectedThis != null)
+            _selectedThis.UnlockState();
     }
 }

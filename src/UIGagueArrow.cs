@@ -92,10 +92,10 @@ public class UIGagueArrow : MonoBehaviour
     public float GetDegree(Vector3 from, Vector3 to)
     {
         // Angle in degrees, from -180 to 180. Subtracting 90 makes straight up 0, because the
-        // arrow body points along +y.
+        // arrow body points along +y. A tip on the start point gives 0.
         float degree = Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / Mathf.PI;
 
-        if (degree.Equals(0))
+        if (degree.Equals(0) && to.x.Equals(from.x))
             return 0;
         return degree - 90;
     }

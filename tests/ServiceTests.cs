@@ -38,7 +38,7 @@ public class ServiceTests
         GPGS_Manager.LogoutGPGS();
         Game.Press("Leaderboard");
         Assert.True(games.authenticated);
-        Assert.Equal(new[] { "achievements", "achievements", "leaderboard", "leaderboard" }, games.ShownUIs);
+        Assert.Equal(new[] { "achievements", "leaderboard" }, games.ShownUIs);
         Assert.Equal(8, games.Achievements.Count);
     }
 
