@@ -42,7 +42,7 @@ public class ShootApple : MonoBehaviour
                 int rand = Random.Range(0, 10);
                 // Draws 0..9: 0–7 gives an apple, 8–9 gives a kiwi. Before any score, an apple is
                 // always used.
-                if (rand >= 0 && rand <= 7)
+                if (rand <= 7)
                 {
                     obj = apples.Dequeue();
                     apples.Enqueue(obj);

@@ -246,8 +246,7 @@ namespace UnityEngine
             if (inView == visible)
                 return;
             visible = inView;
-            if (gameObject.activeInHierarchy)
-                gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible");
+            gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible");
         }
     }
 
