@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,12 @@ public static class Game
         Scenes.Boot(prefs);
         Scenes.Wait(0.1f);
         return prefs;
+    }
+
+    /// <summary>The live components of a type in the loaded scenes, active or not.</summary>
+    public static List<T> Made<T>() where T : Component
+    {
+        return Host.Objects().FindAll(go => go.GetComponent<T>() != null).ConvertAll(go => go.GetComponent<T>());
     }
 
     public static void Press(string button)

@@ -6,7 +6,7 @@ public class ModeTests
 {
     static List<Transform> Made<T>(bool byHeight) where T : Component
     {
-        List<Transform> found = Host.Objects().FindAll(go => go.GetComponent<T>() != null).ConvertAll(go => go.transform);
+        List<Transform> found = Game.Made<T>().ConvertAll(c => c.transform);
         found.Sort((a, b) => byHeight ? a.position.y.CompareTo(b.position.y) : a.position.x.CompareTo(b.position.x));
         return found;
     }

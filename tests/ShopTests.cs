@@ -7,7 +7,7 @@ public class ShopTests
 {
     static ShopWeapon Weapon(ItemType type)
     {
-        return Host.Objects().Find(go => go.GetComponent<ShopWeapon>() != null && go.GetComponent<ShopWeapon>()._GetType() == type).GetComponent<ShopWeapon>();
+        return Game.Made<ShopWeapon>().Find(w => w._GetType() == type);
     }
 
     /// <summary>A press of Left or Right: the next blade along.</summary>
@@ -82,7 +82,7 @@ public class ShopTests
         float start = camera.position.x;
         for (int i = 0; i < 4; i++)
             Slide("Left");
-        List<float> xs = Host.Objects().FindAll(go => go.GetComponent<ShopWeapon>() != null).ConvertAll(go => go.transform.position.x);
+        List<float> xs = Game.Made<ShopWeapon>().ConvertAll(w => w.transform.position.x);
         xs.Sort();
         Assert.Equal(start - 12, camera.position.x);
         Assert.Contains(camera.position.x, xs);

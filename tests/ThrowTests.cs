@@ -8,11 +8,6 @@ using Xunit;
 
 public class ThrowTests
 {
-    static List<T> AllMade<T>() where T : Component
-    {
-        return Host.Objects().FindAll(go => go.GetComponent<T>() != null).ConvertAll(go => go.GetComponent<T>());
-    }
-
     [Fact]
     public void ATouchOffTheUiAimsTheArrowAndItsEndThrowsTheSelectedBlade()
     {
@@ -126,8 +121,8 @@ public class ThrowTests
     public void ShootAppleLaunchesAFreshPooledFruitEveryTwoSecondsAndFruitSlicesAndResets()
     {
         Controller_Dagger blade = Game.Start("Inn");
-        Assert.Equal(10, AllMade<TestFruit>().FindAll(f => f.CompareTag("kiwi")).Count);
-        Assert.Equal(20, AllMade<TestFruit>().Count);
+        Assert.Equal(10, Game.Made<TestFruit>().FindAll(f => f.CompareTag("kiwi")).Count);
+        Assert.Equal(20, Game.Made<TestFruit>().Count);
         Vector3 launcher = Scenes.All<ShootApple>()[0].transform.position;
         Random.InitState(7);
         int apples = 0, kiwis = 0;
@@ -143,7 +138,7 @@ public class ThrowTests
             while (fruit == null)
             {
                 Host.Step(Scenes.Frame);
-                fruit = AllMade<TestFruit>().Find(f => f.GetComponent<Rigidbody>().velocity.y == 4);
+                fruit = Game.Made<TestFruit>().Find(f => f.GetComponent<Rigidbody>().velocity.y == 4);
             }
             Assert.Equal(launcher, fruit.transform.position);
             Assert.NotSame(last, fruit);
@@ -175,9 +170,9 @@ public class ThrowTests
         Game.Press("Inn");
         while (SceneManager.GetActiveScene().name != "Game1")
             Host.Step(Scenes.Frame);
-        Assert.Empty(AllMade<ParticleCoin>());
+        Assert.Empty(Game.Made<ParticleCoin>());
         Host.Step(Scenes.Frame);
-        List<ParticleCoin> coins = AllMade<ParticleCoin>();
+        List<ParticleCoin> coins = Game.Made<ParticleCoin>();
         Assert.Equal(3, coins.Count);
         Assert.Empty(Scenes.All<ParticleCoin>());
 
