@@ -150,16 +150,16 @@ public class Controller_Dagger : MonoBehaviour
             directionHero.z = 0;
 
             // 0 , 180 , 0 , -180, 0
-            float textFloat = Vector3.Angle(lastPoint, directionHero);
+            float angle = Vector3.Angle(lastPoint, directionHero);
 
             // Vector3.Angle is unsigned; the sign of the cross product's z gives the spin
             // direction, so totalRotation accumulates signed degrees.
             if (Vector3.Cross(lastPoint, directionHero).z < 0)
             {
-                textFloat = -textFloat;
+                angle = -angle;
             }
 
-            totalRotation += textFloat;
+            totalRotation += angle;
             lastPoint = directionHero;
 
             // 총 - 360 도를 전부 돌았을 때
@@ -267,14 +267,14 @@ public class Controller_Dagger : MonoBehaviour
     void ThrowingTorque(Vector3 force)
     {
         StartedFiyingTime = Time.time;
-        float _angry = (uiTorque.ReturnTorqueValue() * addtoque);
+        float torque = uiTorque.ReturnTorqueValue() * addtoque;
         // Angular drag grows with the torque's distance from objMassValue, e.g. torque 12 and mass
         // 1 give drag 11.
-        rig.angularDrag = Mathf.Abs(Mathf.Abs(_angry) - objMassValue);
+        rig.angularDrag = Mathf.Abs(Mathf.Abs(torque) - objMassValue);
         rig.isKinematic = false;
 
         rig.AddForce(force * addforce, ForceMode.Impulse);
-        rig.AddTorque(0, 0, _angry, ForceMode.Impulse);
+        rig.AddTorque(0, 0, torque, ForceMode.Impulse);
 
         // Checks indices 0 and 1 once Length is above 0, so an array of length 1 throws here.
         if ((hitCover.Length > 0) && (hitCover[0] != null) && (hitCover[1] != null))
