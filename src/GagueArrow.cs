@@ -60,13 +60,13 @@ public class GagueArrow : MonoBehaviour
     {
         // Converts atan2 to degrees. For example, a target straight above gives 90, which becomes
         // 0 after the -90 offset.
-        float GetValue = Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / Mathf.PI;
+        float degree = Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / Mathf.PI;
         // A target on the start point is returned as 0 without the -90 offset.
-        if (GetValue.Equals(0) && to.x.Equals(from.x))
+        if (degree.Equals(0) && to.x.Equals(from.x))
             return 0;
         else
         {
-            return GetValue - 90;
+            return degree - 90;
         }
     }
 }

@@ -28,25 +28,25 @@ public class UIGagueArrow : MonoBehaviour
 
     public void SetPoint(Vector3 _pos, InputType state)
     {
-        Vector3 vector3 = _mainCamera.ScreenToViewportPoint(new Vector3(_pos.x, _pos.y, GaguePos[1].position.z));
+        Vector3 viewportPos = _mainCamera.ScreenToViewportPoint(new Vector3(_pos.x, _pos.y, GaguePos[1].position.z));
 
         // Begin puts the tip at the start point with a zero-length gauge. Moved drags the tip. End
         // stores the swipe, then resets.
         switch (state)
         {
             case InputType.Begin:
-                lastPos = vector3;
+                lastPos = viewportPos;
                 ArrowPoint.position = GaguePos[1].position;
                 PowerGague.SetPosition(0, ArrowPoint.position);
                 PowerGague.SetPosition(1, ArrowPoint.position);
 
                 break;
             case InputType.Moved:
-                ArrowPoint.position = OutOfWorldScreen(vector3);
+                ArrowPoint.position = OutOfWorldScreen(viewportPos);
                 
                 PowerGague.SetPosition(1, ArrowPoint.position);
                 ArrowRot.eulerAngles = new Vector3(0, 0, GetDegree(GaguePos[1].position, ArrowPoint.position));
-                lastPos = vector3;
+                lastPos = viewportPos;
                 break;
             case InputType.End:
                 // The swipe must be read before the reset overwrites both gauge points.
@@ -67,26 +67,26 @@ public class UIGagueArrow : MonoBehaviour
         // right shifts the tip 0.2 world units left. It is then kept within 0.1 to 0.9 of the view
         // on both axes.
         Vector3 distance = (lastPos - _pos) * 10;
-        Vector3 vector2 = _mainCamera.WorldToViewportPoint(ArrowPoint.position + distance);
-        if (vector2.x < 0.1f)
+        Vector3 tipViewportPos = _mainCamera.WorldToViewportPoint(ArrowPoint.position + distance);
+        if (tipViewportPos.x < 0.1f)
         {
-            vector2.x = 0.1f;
+            tipViewportPos.x = 0.1f;
         }
-        if (vector2.x > 0.9f)
+        if (tipViewportPos.x > 0.9f)
         {
-            vector2.x = 0.9f;
+            tipViewportPos.x = 0.9f;
         }
-        if (vector2.y < 0.1f)
+        if (tipViewportPos.y < 0.1f)
         {
-            vector2.y = 0.1f;
+            tipViewportPos.y = 0.1f;
         }
-        if (vector2.y > 0.9f)
+        if (tipViewportPos.y > 0.9f)
         {
-            vector2.y = 0.9f;
+            tipViewportPos.y = 0.9f;
         }
 
         // Uses the depth returned by WorldToViewportPoint, so the tip stays at the same depth.
-        return _mainCamera.ViewportToWorldPoint(vector2);
+        return _mainCamera.ViewportToWorldPoint(tipViewportPos);
     }
 
     public float GetDegree(Vector3 from, Vector3 to)
@@ -103,9 +103,8 @@ public class UIGagueArrow : MonoBehaviour
     void CalculateSwipe(Vector3 startPoint, Vector3 endPoint)
     {
         // Swipe runs from the start point to the tip, flattened to z = 0.
-        Vector3 vector3 = startPoint - endPoint;
-        vector3.Set(vector3.x, vector3.y, 0);
-        swipe = vector3;
+        swipe = startPoint - endPoint;
+        swipe.Set(swipe.x, swipe.y, 0);
     }
 
     public Vector3 ReturnSwipe()
