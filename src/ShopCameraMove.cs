@@ -183,10 +183,8 @@ public class ShopCameraMove : MonoBehaviour
         if (objs.Count > 0)
         {
             float[] distance = new float[objs.Count];
-            // This local array hides Component.transform, so the camera's own position must be
-            // read through this.transform.
-            Transform[] transform = new Transform[objs.Count];
-            Dictionary<int, Transform>.Enumerator ator = objs.GetEnumerator();
+            Transform[] transforms = new Transform[objs.Count];
+            Dictionary<int, Transform>.Enumerator enumerator = objs.GetEnumerator();
             if (_selectedThis != null)
             {
                 // The old listener is removed first so the buy button only ever buys the weapon
@@ -195,18 +193,18 @@ public class ShopCameraMove : MonoBehaviour
             }
             Vector3 pos;
             int counter = 0;
-            while (ator.MoveNext())
+            while (enumerator.MoveNext())
             {
-                KeyValuePair<int, Transform> el = ator.Current;
-                transform[counter] = el.Value;
-                distance[counter] = Vector3.Distance(this.transform.position, transform[counter].position);
+                KeyValuePair<int, Transform> el = enumerator.Current;
+                transforms[counter] = el.Value;
+                distance[counter] = Vector3.Distance(transform.position, transforms[counter].position);
                 counter += 1;
             }
             // On a tie the last entry wins.
             if (distance[0] < distance[distance.Length - 1])
             {
-                pos = transform[0].position;
-                _selectedThis = transform[0].GetComponentInChildren<ShopWeapon>();
+                pos = transforms[0].position;
+                _selectedThis = transforms[0].GetComponentInChildren<ShopWeapon>();
                 // A price of 0 marks an unlocked weapon (_SetUnlock zeroes it), so no price is
                 // shown.
                 if (_selectedThis.Price > 0)
@@ -220,8 +218,8 @@ public class ShopCameraMove : MonoBehaviour
             }
             else
             {
-                pos = transform[distance.Length - 1].position;
-                _selectedThis = transform[distance.Length - 1].GetComponentInChildren<ShopWeapon>();
+                pos = transforms[distance.Length - 1].position;
+                _selectedThis = transforms[distance.Length - 1].GetComponentInChildren<ShopWeapon>();
                 if (_selectedThis.Price > 0)
                 {
                     _text.text = _selectedThis.Price.ToString();

@@ -62,7 +62,7 @@ public class ShopWeapon : MonoBehaviour
     {
         // BuyItem decides whether the coins are enough. Only on success is the type unlocked and
         // its look restored.
-        if(BM_GameManager.Instance.BuyItem((price)))
+        if(BM_GameManager.Instance.BuyItem(price))
         {
             BM_SoundManager.Instance.Play("Button", false);
             BM_GameManager.Instance.UnlockType(itemType);

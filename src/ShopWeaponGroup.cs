@@ -24,12 +24,12 @@ public class ShopWeaponGroup : MonoBehaviour
             _weaponContainer = new Transform[_weapons.Length];
             for (int i = 0; i < _weapons.Length; i++)
             {
-                GameObject a = Instantiate(_weapons[i], new Vector3((-middle) + (i * Interval_Length), 0, 0), Quaternion.identity, transform);
-                ShopWeapon way = a.GetComponentInChildren<ShopWeapon>();
-                _weaponContainer[i] = a.transform;
-                way._SetUnlock(BM_GameManager.Instance.UnlockedType(way._GetType()));
+                GameObject weapon = Instantiate(_weapons[i], new Vector3((-middle) + (i * Interval_Length), 0, 0), Quaternion.identity, transform);
+                ShopWeapon shopWeapon = weapon.GetComponentInChildren<ShopWeapon>();
+                _weaponContainer[i] = weapon.transform;
+                shopWeapon._SetUnlock(BM_GameManager.Instance.UnlockedType(shopWeapon._GetType()));
                 // The camera starts over the weapon of the currently selected item.
-                if (BM_GameManager.Instance.SelectedItem.Equals(way._GetType()))
+                if (BM_GameManager.Instance.SelectedItem.Equals(shopWeapon._GetType()))
                 {
                     Vector3 pos = _cameraTransfrom.position;
                     pos.x = _weaponContainer[i].position.x;
