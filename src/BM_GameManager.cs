@@ -100,13 +100,13 @@ public class BM_GameManager : MonoBehaviour
         {
             // Only the first blade (Dagger) starts unlocked, value 1; the other nine start at 0.
             if (i.Equals(0))
-                _items.Add(_TypeATM(i), 1);
+                _items.Add(_ItemTypeAt(i), 1);
             else
-                _items.Add(_TypeATM(i), 0);
+                _items.Add(_ItemTypeAt(i), 0);
 
-            // Casting i directly works because _TypeATM maps 0 to 9 in enum order, so both indices
-            // give the same key.
-            PlayerPrefs.SetInt(_TypeATM(i).ToString(), _items[(ItemType)i]);
+            // Casting i directly works because _ItemTypeAt maps 0 to 9 in enum order, so both
+            // indices give the same key.
+            PlayerPrefs.SetInt(_ItemTypeAt(i).ToString(), _items[(ItemType)i]);
         }
 
 
@@ -125,16 +125,16 @@ public class BM_GameManager : MonoBehaviour
         // 10 = 최대 개수 
         for (int i = 0; i < 10; i++)
         {
-            ItemType type = _TypeATM(i);
+            ItemType type = _ItemTypeAt(i);
             int value = PlayerPrefs.GetInt(type.ToString());
             _items.Add(type, value);
         }
 
         // Any stored index outside 0 to 9 falls back to Dagger.
-        _selectedItem = _TypeATM(PlayerPrefs.GetInt("SelectItem"));
+        _selectedItem = _ItemTypeAt(PlayerPrefs.GetInt("SelectItem"));
     }
 
-    ItemType _TypeATM(int i)
+    ItemType _ItemTypeAt(int i)
     {
         switch (i)
         {

@@ -44,7 +44,7 @@ public class FollowCamera : MonoBehaviour
             else if (transform.localPosition.y >= 70 && transform.localPosition.y <= 90)
                 index = 3;
             if (_main.backgroundColor.Equals(backColor[index]) == false)
-                _main.backgroundColor = Color.Lerp(_main.backgroundColor, backColor[index], Time.deltaTime * 1);
+                _main.backgroundColor = Color.Lerp(_main.backgroundColor, backColor[index], Time.deltaTime);
             if (index.Equals(2))
             {
                 // Moves the moon by a fraction of the camera's movement this frame. For example, a

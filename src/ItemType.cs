@@ -1,5 +1,5 @@
 /// <summary>
-/// The ten blades, in the order of BM_GameManager._TypeATM.
+/// The ten blades, in the order of BM_GameManager._ItemTypeAt.
 /// </summary>
 public enum ItemType
 {
