@@ -156,7 +156,7 @@ public class Player : MonoBehaviour
         // Launches opposite to the drag. The impulse is a quarter of the viewport-space vector,
         // and the spin direction depends only on the sign of x. Zero x gives no spin.
         swipe = startSwipe - endSwipe;
-        float magnitude = swipe.sqrMagnitude;
+        float sqrMagnitude = swipe.sqrMagnitude;
         var dir = swipe.normalized;
         float torqueDir = 0;
         if (dir.x > 0)
@@ -171,7 +171,7 @@ public class Player : MonoBehaviour
         Debug.Log(swipe);
 
         rig.AddForce(swipe * 0.25f, ForceMode.Impulse);
-        Debug.Log(magnitude);
+        Debug.Log(sqrMagnitude);
 
         rig.AddTorque(0, 0, torqueDir * 3);
     }
